@@ -8,7 +8,6 @@ using Produire.TypeModel;
 using Produire.Parser;
 
 class MainClass {
-    static ScriptEngine se;
     public static Dictionary <string, Assembly> list = new Dictionary <string, Assembly> ();
     static ResourceManager rm = new ResourceManager ("sapichecker.PApplication", typeof (MainClass).Assembly);
         
@@ -75,7 +74,7 @@ class MainClass {
         manager.LoadAsStandard (list ["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"Produire.File.dll");
 
         Assembly assm = Assembly.GetEntryAssembly();
-        se = new ScriptEngine ();
+        ScriptEngine se = new ScriptEngine ();
         se.ApplicationArguments = parameters;
         se.SetDreamer ();
         // The five script parts are passed in this order to form one source unit.
