@@ -24,5 +24,7 @@ Produire.File.dll: Produire.File
 alpha beta gamma"
 check "start runs the script with the libraries and arguments" \
     "$(LANG=C xvfb-run -a mono bin/sapichecker.exe alpha "beta gamma")"
+check "start under another UI culture" \
+    "$(LANG=en_US.UTF-8 xvfb-run -a mono bin/sapichecker.exe alpha "beta gamma" 2>/dev/null)"
 echo "$passed passed, $failed failed"
 [ $failed == 0 ]

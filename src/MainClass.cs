@@ -18,15 +18,13 @@ class MainClass {
     static Assembly Resolve(object a, ResolveEventArgs b) {
         string name = b.Name;
         Assembly result;
-        if(!list.ContainsKey(name)) {
+        if(!list.TryGetValue(name, out result)) {
             try {
                 result = Assembly.Load ((byte[])rm.GetObject (name));
                 list [result.FullName] = result;
             } catch { }                
         }
-        // Throws KeyNotFoundException when the resource is missing or its FullName differs from
-        // the requested name, since the lookup uses the requested name.
-        return (list [name]);
+        return result;
     }
     /// <summary>
     /// The handler is hooked before any embedded load, so dependencies among these assemblies
