@@ -17,9 +17,5 @@ for library in utopiatHost utopiatControl Produire.WinControl Produire.Network P
     entries+=("$key" obj/$library.dll)
 done
 mono obj/Pack.exe obj/sapichecker.PApplication.resources "${entries[@]}"
-parts=()
-for part in src/sapichecker*.rdrx; do
-    parts+=(-resource:$part)
-done
 mcs -nologo -out:bin/sapichecker.exe -r:obj/ProduireCore.dll -r:System.Windows.Forms.dll \
-    -resource:obj/sapichecker.PApplication.resources "${parts[@]}" src/MainClass.cs
+    -resource:obj/sapichecker.PApplication.resources -resource:src/sapichecker{,1,2,3,4}.rdrx src/MainClass.cs
