@@ -21,7 +21,7 @@ class MainClass {
         if(!list.TryGetValue(name, out result)) {
             try {
                 result = Assembly.Load ((byte[])rm.GetObject (name));
-                list [result.FullName] = result;
+                list [name] = list [result.FullName] = result;
             } catch { }                
         }
         return result;

@@ -30,9 +30,12 @@ namespace Produire.TypeModel {
         internal List <KeyValuePair <string, Assembly>> Libraries = new List <KeyValuePair <string, Assembly>> ();
 
         // The names asked for carry a signing key that no stand-in can carry, so the new list
-        // matches names without their PublicKeyToken part.
+        // matches names without their PublicKeyToken part; of names that differ only there, the last wins.
         public static Dictionary <string, Assembly> GetResourceAssemblies (Dictionary <string, Assembly> list) {
-            return new Dictionary <string, Assembly> (list, new NameWithoutToken ());
+            Dictionary <string, Assembly> merged = new Dictionary <string, Assembly> (new NameWithoutToken ());
+            foreach (KeyValuePair <string, Assembly> entry in list)
+                merged [entry.Key] = entry.Value;
+            return merged;
         }
 
         public static void LoadBaseLibrary () {
