@@ -15,8 +15,8 @@ class MainClass {
     /// AssemblyResolve handler: serves names from the list first, otherwise loads raw bytes from
     /// the resource stored under the requested name and caches them under the loaded FullName.
     /// </summary>
-    static Assembly Resolve(object a, ResolveEventArgs b) {
-        string name = b.Name;
+    static Assembly Resolve(object sender, ResolveEventArgs args) {
+        string name = args.Name;
         Assembly result;
         if(!list.TryGetValue(name, out result)) {
             try {
