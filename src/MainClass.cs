@@ -32,24 +32,24 @@ class MainClass {
     /// </summary>
     static MainClass () {
         AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler (Resolve);                
-        Assembly u = Assembly.Load ((byte[])rm.GetObject ("utopiatHost"));
-        list [u.FullName] = u;        
-        u = Assembly.Load ((byte[])rm.GetObject ("utopiatControl"));
-        list [u.FullName] = u;        
-        u = Assembly.Load ((byte[])rm.GetObject ("ProduireCore"));
-        list [u.FullName] = u;        
-        u = Assembly.Load ((byte[])rm.GetObject ("Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-        list [u.FullName] = u;        
-        u = Assembly.Load ((byte[])rm.GetObject ("Produire.Network, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-        list [u.FullName] = u;        
-        u = Assembly.Load ((byte[])rm.GetObject ("Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-        list [u.FullName] = u;        
+        Assembly assembly = Assembly.Load ((byte[])rm.GetObject ("utopiatHost"));
+        list [assembly.FullName] = assembly;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("utopiatControl"));
+        list [assembly.FullName] = assembly;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("ProduireCore"));
+        list [assembly.FullName] = assembly;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+        list [assembly.FullName] = assembly;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("Produire.Network, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+        list [assembly.FullName] = assembly;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+        list [assembly.FullName] = assembly;        
         // This key carries PublicKeyToken=null, unlike the others; the lookup in RunCode must use
         // the same string.
-        u = Assembly.Load ((byte[])rm.GetObject ("Produire.Speech, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"));
-        list [u.FullName] = u;        
-        u = Assembly.Load ((byte[])rm.GetObject ("Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-        list [u.FullName] = u;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("Produire.Speech, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"));
+        list [assembly.FullName] = assembly;        
+        assembly = Assembly.Load ((byte[])rm.GetObject ("Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+        list [assembly.FullName] = assembly;        
     }
     [STAThread]
     public static void Main (string[] args) {
